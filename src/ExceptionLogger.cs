@@ -122,9 +122,9 @@ namespace Logger
 			try
 			{
 				m_objLogFile.Fatal("----------------------FATAL--------------------");
-                // For a SOAP fault the server's detail text is logged in place of the generic
-                // message.
-                if (p_ExObj.GetType() == typeof(System.Web.Services.Protocols.SoapException))
+                // For a SOAP fault with a detail element the server's detail text is logged in
+                // place of the generic message.
+                if (p_ExObj.GetType() == typeof(System.Web.Services.Protocols.SoapException) && ((System.Web.Services.Protocols.SoapException)p_ExObj).Detail != null)
                     m_objLogFile.Fatal(p_ClassName + " -> " + p_MethodName + "() : " + ((System.Web.Services.Protocols.SoapException)p_ExObj).Detail.InnerText);
                 else
 				    m_objLogFile.Fatal(p_ClassName + " -> " + p_MethodName + "() : " + p_ExObj.Message);
@@ -154,7 +154,7 @@ namespace Logger
 			{
 				// An empty entry separates consecutive errors in the log.
 				m_objLogFile.Error("");
-                if (p_ExObj.GetType() == typeof(System.Web.Services.Protocols.SoapException))
+                if (p_ExObj.GetType() == typeof(System.Web.Services.Protocols.SoapException) && ((System.Web.Services.Protocols.SoapException)p_ExObj).Detail != null)
                 {
                     // Logs both the fault detail and the message, joined by ":Or:", because either
                     // can carry the useful text.

@@ -66,11 +66,13 @@ namespace Logger.Tests
             Assert.Equal(" || 'why:Or:fault' || ", logger.LogError("Cls", "Run", Soap(detail)));
             logger.LogFatal("Cls", "Run", Soap(detail));
             logger.LogFatal("Cls", "Run", Soap(null));
+            Assert.Equal(" || fault || ", logger.LogError("Cls", "Run", Soap(null)));
 
             var lines = Logged();
             Assert.Equal(new[] { "ERROR ", "ERROR Cls -> Run() : 'why:Or:fault'", Stack }, lines.Take(3));
             Assert.Equal("FATAL Cls -> Run() : why", lines[4]);
-            Assert.StartsWith("ERROR ExceptionLogger -> LogFatal() : " + NullFailure, lines[9]);
+            Assert.Equal(new[] { "FATAL Cls -> Run() : fault", "FATAL Stack Strace :: " }, lines.Skip(8).Take(2));
+            Assert.Equal(new[] { "ERROR ", "ERROR Cls -> Run() : fault", Stack }, lines.Skip(11));
         }
 
         [Fact]
